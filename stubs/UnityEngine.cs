@@ -77,8 +77,9 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value = null)
         {
             var args = value == null ? new object[0] : new[] { value };
-            if (!components.OfType<MonoBehaviour>().ToList().Select(b => PlayerLoop.send(b, methodName, args)).ToList().Contains(true))
-                Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
+            bool received = false;
+            foreach (var b in components.OfType<MonoBehaviour>().ToList()) received |= PlayerLoop.send(b, methodName, args);
+            if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
         }
 
         public static GameObject Find(string name) => PlayerLoop.objects.FirstOrDefault(o => o.name == name && o.activeSelf);

@@ -82,6 +82,7 @@ public class AdsManager : MonoBehaviour {
 
 	private int pauseMenuShowingCount;
 	private int failCompleteShowingCount;
+	private bool termsPending;		//A location lookup or the consent popup is open
 
 
 	public string userID;
@@ -363,8 +364,11 @@ public class AdsManager : MonoBehaviour {
     //Show Ad
     public void showAd()
     {
-		// The interstitial field is null when initAds ran offline, so reaching here after coming
-		// online later would fail on IsLoaded.
+		// initAds creates the interstitial only online, so a session that started offline sets up
+		// its ads on the first call made online.
+		if (!Initialized) {
+			initAds ();
+		}
 		if (Application.internetReachability != NetworkReachability.NotReachable && !areAdsRemoved()) {
 			if (interstitial.IsLoaded ()) {
 				interstitial.Show ();
@@ -592,6 +596,7 @@ public class AdsManager : MonoBehaviour {
 				yield break;
 			}
 
+			termsPending = true;
 			Input.location.Start ();
 
 			int maxWait = 20;
@@ -605,14 +610,14 @@ public class AdsManager : MonoBehaviour {
 			// is the timeout case.
 			if (maxWait < 1) {
 				print ("Timed out");
+				Input.location.Stop ();
 				CallTermsAndCondition("");
 				yield break;
 			}
 
-			// Early exits leave location services started, since Stop is only reached on the
-			// success path.
 			if (Input.location.status == LocationServiceStatus.Failed) {
 				print ("Unable to determine device location");
+				Input.location.Stop ();
 				CallTermsAndCondition("");
 				yield break;
 			} else {
@@ -724,6 +729,8 @@ public class AdsManager : MonoBehaviour {
 
 	public void CallTermsAndCondition(string CountryName)
 	{
+		termsPending = false;
+
 		// Each account maps to a fixed privacyLinks index; the array must hold at least eight
 		// entries or the matching branch throws. With None no branch runs and privacyLink keeps
 		// its serialized value.
@@ -772,7 +779,9 @@ public class AdsManager : MonoBehaviour {
 				});
 				popup.AddDismissListener (() => {
 					Debug.Log ("dismiss listener");
+					termsPending = false;
 				});
+				termsPending = true;
 				popup.Show ();
 			}
 		}
@@ -792,9 +801,9 @@ public class AdsManager : MonoBehaviour {
 
     private void OnApplicationFocus(bool hasFocus)
     {
-		// While consent is not yet stored, every focus loss restarts the location lookup and may
-		// show the consent popup again.
-		if (!hasFocus && (PlayerPrefs.GetInt ("TC_Consent", 0) == 0)) {
+		// While consent is not yet stored, a focus loss with no lookup or consent popup open
+		// restarts the location lookup and may show the consent popup again.
+		if (!hasFocus && !termsPending && (PlayerPrefs.GetInt ("TC_Consent", 0) == 0)) {
 			callTermsAndCondition ();
 		}
     }

@@ -232,7 +232,7 @@ public class MainMenuScriptHandler : MonoBehaviour
 
     public void trainingEvadeCameraEvent(int temp)
     {
-        if (StoreScriptHandler.storeScript.buyCurrentLockPickingTraining(temp))
+        if (StoreScriptHandler.storeScript.buyCurrentEvadeCameraTraining(temp))
         {
             int currentCoins = StoreScriptHandler.storeScript.getTotalEarnedCoins() - StoreScriptHandler.storeScript.returnCostOfEvadeCamera(temp);
             StoreScriptHandler.storeScript.setTotalEarnedCoins(currentCoins);
@@ -242,7 +242,7 @@ public class MainMenuScriptHandler : MonoBehaviour
 
     public void trainingLaserLightEvent(int temp)
     {
-        if (StoreScriptHandler.storeScript.buyCurrentLockPickingTraining(temp))
+        if (StoreScriptHandler.storeScript.buyCurrentEvadeLaserTraining(temp))
         {
             int currentCoins = StoreScriptHandler.storeScript.getTotalEarnedCoins() - StoreScriptHandler.storeScript.returnCostOfEvadeLaser(temp);
             StoreScriptHandler.storeScript.setTotalEarnedCoins(currentCoins);
@@ -252,7 +252,7 @@ public class MainMenuScriptHandler : MonoBehaviour
 
     public void trainingSafeCameraEvent(int temp)
     {
-        if (StoreScriptHandler.storeScript.buyCurrentLockPickingTraining(temp))
+        if (StoreScriptHandler.storeScript.buyCurrentSafeTraining(temp))
         {
             int currentCoins = StoreScriptHandler.storeScript.getTotalEarnedCoins() - StoreScriptHandler.storeScript.returnCostOfSafeTrainig(temp);
             StoreScriptHandler.storeScript.setTotalEarnedCoins(currentCoins);

@@ -59,9 +59,24 @@ public class StoreScriptHandler : MonoBehaviour
         return safeTrainingCosts[temp];
     }
 
-    /* Whether the coins cover this lock-picking training; the menu takes the coins itself */
+    /* Whether the coins cover this training; the menu takes the coins itself */
     public bool buyCurrentLockPickingTraining (int temp)
     {
         return getTotalEarnedCoins() >= returnCostOfLockPicking(temp);
+    }
+
+    public bool buyCurrentEvadeCameraTraining (int temp)
+    {
+        return getTotalEarnedCoins() >= returnCostOfEvadeCamera(temp);
+    }
+
+    public bool buyCurrentEvadeLaserTraining (int temp)
+    {
+        return getTotalEarnedCoins() >= returnCostOfEvadeLaser(temp);
+    }
+
+    public bool buyCurrentSafeTraining (int temp)
+    {
+        return getTotalEarnedCoins() >= returnCostOfSafeTrainig(temp);
     }
 }

@@ -104,12 +104,12 @@ public class GameTests
         Assert.Contains("Analytics EU-Country: DE", shown);
         Assert.Single(MNPopup.open);
         tap("AdsManager", "OnApplicationFocus", false);
-        Assert.Equal(2, MNPopup.open.Count);
+        Assert.Single(MNPopup.open);
         Assert.True(MNPopup.tap("Terms and Conditions"));
         Assert.Contains("OpenURL https://example.com/privacy/3", shown);
+        tap("AdsManager", "OnApplicationFocus", false);
         Assert.True(MNPopup.tap("Ok"));
         Assert.Equal(1, PlayerPrefs.GetInt("TC_Consent"));
-        MNPopup.open.Clear();
         tap("AdsManager", "OnApplicationFocus", false);
         load(0);
         Assert.Empty(MNPopup.open);
@@ -126,10 +126,10 @@ public class GameTests
         Input.location.status = LocationServiceStatus.Failed;
         tap("AdsManager", "OnApplicationFocus", false);
         Assert.Contains("Analytics Country: Unable to fetch Country", shown);
-        Assert.Single(MNPopup.open);
+        Assert.True(MNPopup.tap("Terms and Conditions"));
         Input.location.isEnabledByUser = false;
         tap("AdsManager", "OnApplicationFocus", false);
-        Assert.Single(MNPopup.open);
+        Assert.Empty(MNPopup.open);
     }
 
     [Fact]
@@ -150,8 +150,8 @@ public class GameTests
         SceneManager.LoadScene(0);
         step();
         GameObject.Find("AdsManager").GetComponent<AdsManager>().adMobInterstitialAdIdAnd = "";
-        step();
         Application.internetReachability = NetworkReachability.NotReachable;
+        step();
         AdsManager.adsManager.showAd();
         Assert.DoesNotContain("Unity Ads video shown", shown);
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -344,6 +344,11 @@ public class GameTests
         tap("MainMenu", "trainingLaserLightEvent", 0);
         tap("MainMenu", "trainingSafeCameraEvent", 0);
         Assert.Equal("870", menu.coinsText[0].text);
+        StoreScriptHandler.storeScript.setTotalEarnedCoins(55);
+        tap("MainMenu", "trainingEvadeCameraEvent", 0);
+        tap("MainMenu", "trainingLaserLightEvent", 0);
+        tap("MainMenu", "trainingSafeCameraEvent", 0);
+        Assert.Equal(55, StoreScriptHandler.storeScript.getTotalEarnedCoins());
     }
 
     [Fact]

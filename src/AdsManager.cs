@@ -314,9 +314,7 @@ public class AdsManager : MonoBehaviour {
 	{
 		if (Application.internetReachability != NetworkReachability.NotReachable) {
 			interstitialAd = new AudienceNetwork.InterstitialAd (facebookInterstitialAdId);
-			// Assigns the field to itself; the new ad replaces any earlier one without disposing
-			// it.
-			this.interstitialAd = interstitialAd;
+			// The new ad replaces any earlier one without disposing it.
 			this.interstitialAd.Register (this.gameObject);
 
 			interstitialAd.InterstitialAdDidLoad = (delegate () {

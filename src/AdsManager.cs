@@ -578,7 +578,7 @@ public class AdsManager : MonoBehaviour {
 
     public void callTermsAndCondition()
 	{
-		StartCoroutine (GetLongLang (gameObject.name));
+		StartCoroutine (GetLongLat (gameObject.name));
 	}
 
 	/// <summary>
@@ -586,7 +586,7 @@ public class AdsManager : MonoBehaviour {
 	/// is expected to call back CallTermsAndCondition by this object's name with the country
 	/// string.
 	/// </summary>
-	private IEnumerator GetLongLang(string GameObjectName)
+	private IEnumerator GetLongLat(string GameObjectName)
 	{
 			// With location disabled by the user no country lookup and no popup happen at all from
 			// this path.

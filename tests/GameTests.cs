@@ -10,8 +10,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job, played through the example's scenes as a player would, then the rules those
-/// jobs rest on. The stand-ins hold static state, so each test resets them first.
+/// Each part of the game, played through the example's scenes as a player would, then the rules
+/// those parts rest on. The stand-ins hold static state, so each test resets them first.
 /// </summary>
 public class GameTests
 {

@@ -313,8 +313,8 @@ public class AdsManager : MonoBehaviour {
 	public void LoadInterstitial()
 	{
 		if (Application.internetReachability != NetworkReachability.NotReachable) {
-			interstitialAd = new AudienceNetwork.InterstitialAd (facebookInterstitialAdId);
 			// The new ad replaces any earlier one without disposing it.
+			interstitialAd = new AudienceNetwork.InterstitialAd (facebookInterstitialAdId);
 			this.interstitialAd.Register (this.gameObject);
 
 			interstitialAd.InterstitialAdDidLoad = (delegate () {
